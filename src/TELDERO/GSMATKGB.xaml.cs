@@ -5,12 +5,8 @@ using System.Windows;
 using System.Data;
 using System.Data.OracleClient;
 using ReflectionStudio.Components.UserControls;
-using ReflectionStudio.Components.UserControls.Converters;
-using ReflectionStudio.Core.Configuration;
 using ReflectionStudio.Core.Events;
 using ReflectionStudio.Core.Database;
-using ReflectionStudio.Core.Diagnostic;
-using ReflectionStudio.ExcelIntexLibrary.Entity;
 using System.Diagnostics;
 
 using Microsoft.Win32;
@@ -49,6 +45,7 @@ namespace WPFExcelReport
         private GSMATKGBReport m_rpt;
         private ExcelX.ExcelLib.ExcelAgent m_exAgent;
         private string LASTINVDATE;
+        private DatePicker dateChooser;
 
         string frominspectiondate = "";
         string endinspectiondate = "";

@@ -43,7 +43,6 @@ namespace WPFExcelReport
                     " AND EXISTS (  SELECT '1' FROM GSMATK Z  WHERE Z.GSMMANDANT = B.GPMANDANT AND Z.GSMART = B.GPGART  AND Z.GSMVAR = B.GPGVAR AND ((TRIM(Z.GSMRBEZ) = '" + CO3 + "' AND Z.GSMRANT*0.1 >='" + V3 + "')  OR '" + CO3 + "' = 'AAAAAA' )  ) ";
 
                 OracleCommand orlReadCommand = orlADPOSReadCommand;
-                orlReadCommand.CommandText = "select * from gsdat where rownum<10";                
                 setReturn = base.Connect2Proxy(orlReadCommand);
                 if (setReturn.Tables.Count > 0)
                 {
@@ -77,7 +76,7 @@ namespace WPFExcelReport
                 ReflectionStudio.Core.Events.EventDispatcher.Instance.RaiseStatus("查询完成", ReflectionStudio.Core.Events.StatusEventType.Normal);
             }
             catch (Exception ex)
-            { ReflectionStudio.Core.Events.Tracer.Error(ABPOS + ex.StackTrace, ex); }
+            { ReflectionStudio.Core.Events.Tracer.Error(ex.StackTrace, ex); }
             return setResult;
         }
     }

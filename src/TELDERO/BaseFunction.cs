@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.OracleClient;
+using System.Windows.Controls;
+using ExcelX.ExcelLib;
+
+namespace WPFExcelReport
+{
+    public class BaseFunction
+    {
+        public OracleConnection OracleDB;
+        public IntexReptServBLClient proxy;
+        public ExcelAgent exAgent;
+
+        public BaseFunction()
+        {
+        }
+
+        public BaseFunction(Dictionary<string, object> DicGlobalPara)
+        {
+            this.exAgent = new ExcelAgent();
+        }
+
+        public DataSet Connect2Proxy(OracleCommand orlReadCommand)
+        {
+            return this.proxy.GetData(orlReadCommand.CommandText);
+        }
+
+        public DataSet ImportDataTable(DataSet setData, DataTable tableData)
+        {
+            setData.Merge(tableData);
+            return setData;
+        }
+
+        public string GetDate(object sender)
+        {
+            return ((DatePicker)sender).SelectedDate.Value.ToString("yyyyMMdd");
+        }
+    }
+}

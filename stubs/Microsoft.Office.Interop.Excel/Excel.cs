@@ -115,7 +115,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public object Hidden
         {
-            get { return this.m_Sheet.m_HiddenRows.Contains(this.Row); }
             set
             {
                 for (int row = this.Row; row <= this.m_RowEnd; row++)

@@ -23,7 +23,12 @@ namespace WPFExcelReport
 
         public DataSet Connect2Proxy(OracleCommand orlReadCommand)
         {
-            return this.proxy.GetData(orlReadCommand.CommandText);
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            foreach (OracleParameter parameter in orlReadCommand.Parameters)
+            {
+                parameters[parameter.ParameterName] = parameter.Value;
+            }
+            return this.proxy.GetData(orlReadCommand.CommandText, parameters);
         }
 
         public DataSet ImportDataTable(DataSet setData, DataTable tableData)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -8,7 +9,7 @@ namespace WPFExcelReport
     public interface IIntexReptServBL
     {
         [OperationContract]
-        DataSet GetData(string sql);
+        DataSet GetData(string sql, Dictionary<string, object> parameters);
     }
 
     public class IntexReptServBLClient : ClientBase<IIntexReptServBL>, IIntexReptServBL
@@ -18,9 +19,9 @@ namespace WPFExcelReport
         {
         }
 
-        public DataSet GetData(string sql)
+        public DataSet GetData(string sql, Dictionary<string, object> parameters)
         {
-            return base.Channel.GetData(sql);
+            return base.Channel.GetData(sql, parameters);
         }
     }
 }

@@ -1,9 +1,12 @@
 // Stand-in for the INTEX report server, which is not here, nor its Oracle database: hosts IIntexReptServBL over
 // BasicHttpBinding and runs each SQL text on MariaDB (intex.sql) through MySqlConnector, the session in sql_mode=ORACLE.
+// Its :name parameters are bound as MySqlConnector's @name.
 // MariaDB has no Oracle (+) outer join: the (+) markers are dropped, so those joins run as inner joins.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace WPFExcelReport
@@ -12,14 +15,19 @@ namespace WPFExcelReport
     {
         private const string ConnectionString = "Server=localhost;Database=intex;User ID=intex;Password=intex";
 
-        public DataSet GetData(string sql)
+        public DataSet GetData(string sql, Dictionary<string, object> parameters)
         {
             DataSet setReturn = new DataSet();
             using (MySqlConnection connection = new MySqlConnection(ConnectionString))
             {
                 connection.Open();
                 new MySqlCommand("SET SESSION sql_mode = 'ORACLE'", connection).ExecuteNonQuery();
-                new MySqlDataAdapter(sql.Replace("(+)", ""), connection).Fill(setReturn);
+                MySqlCommand command = new MySqlCommand(Regex.Replace(sql.Replace("(+)", ""), ":(\\w+)", "@$1"), connection);
+                foreach (KeyValuePair<string, object> parameter in parameters)
+                {
+                    command.Parameters.AddWithValue("@" + parameter.Key, parameter.Value);
+                }
+                new MySqlDataAdapter(command).Fill(setReturn);
             }
             return setReturn;
         }

@@ -71,6 +71,7 @@ namespace WPFExcelReport.Tests
         [InlineData("COTTON", "50", "AAAAAA", "999999", new[] { "CT32" })]
         [InlineData("COTTON", "40", "AAAAAA", "999999", new[] { "CP20", "CT32" })]
         [InlineData("AAAAAA", "999999", "SPANDEX", "5", new[] { "CT32", "WL40" })]
+        [InlineData("LAMB'S WOOL", "10", "AAAAAA", "999999", new string[0])]
         public void CompositionNeedsItsMinimumShare(string co1, string v1, string co2, string v2, string[] expected)
         {
             Assert.Equal(expected, Articles(NewData(ReportServerFixture.Address).BuildGBBEW(NewUI(co1: co1, v1: v1, co2: co2, v2: v2))));

@@ -23,7 +23,6 @@ namespace WPFExcelReport
             DataSet setResult = new DataSet();
             DataSet setReturn = new DataSet();
             DataSet rtn = new DataSet();
-            DataSet dsData = new DataSet();
             DataTable tableTemp = null;
 
             //  ABPOS
@@ -37,20 +36,19 @@ namespace WPFExcelReport
             string V3 = dwABPOS["V3"].ToString().Trim();
             try
             {
-                OracleCommand orlADPOSReadCommand = base.OracleDB.CreateCommand();
-                orlADPOSReadCommand.CommandText = @" SELECT A.GLLO,A.GLLB,A.GLLP,B.GPSPPART AS SPINLOT,  B.GPFBPART AS DYELOT,A.GLPARTIE AS LOT,A.GLLBEHI AS BOXNO,  A.GLBSTKG * 0.001 AS WEI,A.GLBSTNET * 0.001 AS NETWEI,  A.GLBSTNET * 0.001 + A.GLTARA * 0.01 AS GROSSWEI,  B.GPGART AS ARTICLE,B.GPGVAR AS VAR,C.GSHANDLNR AS DESCRIPTION,  B.GPGFARBE AS COLOR,D.GSCBEZ AS COLORDES,C.GSRECHNUM AS UNIT,  C.GSRECHNR * 0.0001 AS REALCOUNT,  E.GSMRANT * 0.1 AS PORT1,Trim(E.GSMRBEZ) AS COMPOSITION1,  F.GSMRANT * 0.1 AS PORT2,Trim(F.GSMRBEZ) AS COMPOSITION2,  G.GSMRANT * 0.1 AS PORT3,Trim(G.GSMRBEZ) AS COMPOSITION3   FROM GLLG A,GPDAT B,GSDAT C,GSCOLOR D,GSMATK E,  (SELECT GSMMANDANT,GSMART,GSMVAR,GSMRANT,GSMRBEZ FROM GSMATK   WHERE GSMPOS = '02') F,  (SELECT GSMMANDANT,GSMART,GSMVAR,GSMRANT,GSMRBEZ FROM GSMATK   WHERE GSMPOS = '03') G  WHERE A.GLMANDANT = B.GPMANDANT AND A.GLPARTIE = B.GPPARTIE  AND A.GLPARTIEKZ = B.GPPARTIEKZ AND B.GPMANDANT = C.GSMANDANT  AND B.GPGART = C.GSART AND B.GPGVAR = C.GSVAR   AND B.GPMANDANT = D.GSCMANDANT AND B.GPGART = D.GSCART  AND B.GPGVAR = D.GSCVAR AND B.GPGFARBE = D.GSCFARBE  AND B.GPMANDANT = E.GSMMANDANT AND B.GPGART = E.GSMART  AND B.GPGVAR = E.GSMVAR AND E.GSMPOS = '01' AND A.GLLO = '01'  AND (TRIM(C.GSRECHNUM) = :UNIT OR :UNIT" +
+                OracleCommand orlReadCommand = base.OracleDB.CreateCommand();
+                orlReadCommand.CommandText = @" SELECT A.GLLO,A.GLLB,A.GLLP,B.GPSPPART AS SPINLOT,  B.GPFBPART AS DYELOT,A.GLPARTIE AS LOT,A.GLLBEHI AS BOXNO,  A.GLBSTKG * 0.001 AS WEI,A.GLBSTNET * 0.001 AS NETWEI,  A.GLBSTNET * 0.001 + A.GLTARA * 0.01 AS GROSSWEI,  B.GPGART AS ARTICLE,B.GPGVAR AS VAR,C.GSHANDLNR AS DESCRIPTION,  B.GPGFARBE AS COLOR,D.GSCBEZ AS COLORDES,C.GSRECHNUM AS UNIT,  C.GSRECHNR * 0.0001 AS REALCOUNT,  E.GSMRANT * 0.1 AS PORT1,Trim(E.GSMRBEZ) AS COMPOSITION1,  F.GSMRANT * 0.1 AS PORT2,Trim(F.GSMRBEZ) AS COMPOSITION2,  G.GSMRANT * 0.1 AS PORT3,Trim(G.GSMRBEZ) AS COMPOSITION3   FROM GLLG A,GPDAT B,GSDAT C,GSCOLOR D,GSMATK E,  (SELECT GSMMANDANT,GSMART,GSMVAR,GSMRANT,GSMRBEZ FROM GSMATK   WHERE GSMPOS = '02') F,  (SELECT GSMMANDANT,GSMART,GSMVAR,GSMRANT,GSMRBEZ FROM GSMATK   WHERE GSMPOS = '03') G  WHERE A.GLMANDANT = B.GPMANDANT AND A.GLPARTIE = B.GPPARTIE  AND A.GLPARTIEKZ = B.GPPARTIEKZ AND B.GPMANDANT = C.GSMANDANT  AND B.GPGART = C.GSART AND B.GPGVAR = C.GSVAR   AND B.GPMANDANT = D.GSCMANDANT AND B.GPGART = D.GSCART  AND B.GPGVAR = D.GSCVAR AND B.GPGFARBE = D.GSCFARBE  AND B.GPMANDANT = E.GSMMANDANT AND B.GPGART = E.GSMART  AND B.GPGVAR = E.GSMVAR AND E.GSMPOS = '01' AND A.GLLO = '01'  AND (TRIM(C.GSRECHNUM) = :UNIT OR :UNIT" +
                     " = 'AAAAAA') AND (C.GSRECHNR * 0.0001 = :COUNT OR :COUNT = '999999')  AND B.GPMANDANT = F.GSMMANDANT(+) AND B.GPGART = F.GSMART(+)  AND B.GPGVAR = F.GSMVAR(+)  AND B.GPMANDANT = G.GSMMANDANT(+) AND B.GPGART = G.GSMART(+)  AND B.GPGVAR = G.GSMVAR(+)  AND EXISTS (   SELECT '1' FROM GSMATK X  WHERE X.GSMMANDANT = B.GPMANDANT AND X.GSMART = B.GPGART  AND X.GSMVAR = B.GPGVAR AND ((TRIM(X.GSMRBEZ) = :CO1 AND X.GSMRANT*0.1 >=:V1)  OR :CO1 ='AAAAAA' ))   AND EXISTS ( SELECT '1' FROM GSMATK Y  WHERE Y.GSMMANDANT = B.GPMANDANT AND Y.GSMART = B.GPGART  AND Y.GSMVAR = B.GPGVAR AND ((TRIM(Y.GSMRBEZ) = :CO2 AND Y.GSMRANT*0.1 >=:V2)  OR :CO2 ='AAAAAA') )" +
                     " AND EXISTS (  SELECT '1' FROM GSMATK Z  WHERE Z.GSMMANDANT = B.GPMANDANT AND Z.GSMART = B.GPGART  AND Z.GSMVAR = B.GPGVAR AND ((TRIM(Z.GSMRBEZ) = :CO3 AND Z.GSMRANT*0.1 >=:V3)  OR :CO3 = 'AAAAAA' )  ) ";
 
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("UNIT", UNIT));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("COUNT", COUNT));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("CO1", CO1));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("V1", V1));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("CO2", CO2));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("V2", V2));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("CO3", CO3));
-                orlADPOSReadCommand.Parameters.Add(new OracleParameter("V3", V3));
-                OracleCommand orlReadCommand = orlADPOSReadCommand;
+                orlReadCommand.Parameters.Add(new OracleParameter("UNIT", UNIT));
+                orlReadCommand.Parameters.Add(new OracleParameter("COUNT", COUNT));
+                orlReadCommand.Parameters.Add(new OracleParameter("CO1", CO1));
+                orlReadCommand.Parameters.Add(new OracleParameter("V1", V1));
+                orlReadCommand.Parameters.Add(new OracleParameter("CO2", CO2));
+                orlReadCommand.Parameters.Add(new OracleParameter("V2", V2));
+                orlReadCommand.Parameters.Add(new OracleParameter("CO3", CO3));
+                orlReadCommand.Parameters.Add(new OracleParameter("V3", V3));
                 setReturn = base.Connect2Proxy(orlReadCommand);
                 if (setReturn.Tables.Count > 0)
                 {
@@ -59,7 +57,6 @@ namespace WPFExcelReport
                     foreach (DataTable dt in setReturn.Tables)
                     {
                         rtn = base.ImportDataTable(rtn, dt);
-                        DataTable dtTemp = rtn.Tables["GSMATKGB"];
                     }
                     setResult.Merge(rtn);
                 }

@@ -18,22 +18,21 @@ namespace WPFExcelReport
         {
         }
 
-        public DataSet GetRawData(DataRow dwABPOS)
+        public DataSet GetRawData(DataRow dwUI)
         {
             DataSet setResult = new DataSet();
             DataSet setReturn = new DataSet();
             DataSet rtn = new DataSet();
             DataTable tableTemp = null;
 
-            //  ABPOS
-            string UNIT = dwABPOS["UNIT"].ToString().Trim();
-            string COUNT = dwABPOS["COUNT"].ToString().Trim();
-            string CO1 = dwABPOS["CO1"].ToString().Trim();
-            string V1 = dwABPOS["V1"].ToString().Trim();
-            string CO2 = dwABPOS["CO2"].ToString().Trim();
-            string V2 = dwABPOS["V2"].ToString().Trim();
-            string CO3 = dwABPOS["CO3"].ToString().Trim();
-            string V3 = dwABPOS["V3"].ToString().Trim();
+            string UNIT = dwUI["UNIT"].ToString().Trim();
+            string COUNT = dwUI["COUNT"].ToString().Trim();
+            string CO1 = dwUI["CO1"].ToString().Trim();
+            string V1 = dwUI["V1"].ToString().Trim();
+            string CO2 = dwUI["CO2"].ToString().Trim();
+            string V2 = dwUI["V2"].ToString().Trim();
+            string CO3 = dwUI["CO3"].ToString().Trim();
+            string V3 = dwUI["V3"].ToString().Trim();
             try
             {
                 OracleCommand orlReadCommand = base.OracleDB.CreateCommand();

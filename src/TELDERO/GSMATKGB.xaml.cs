@@ -97,55 +97,55 @@ namespace WPFExcelReport
                 this.setUI.Clear();
                 this.setUI.AcceptChanges();
 
-                string UNITa = UNIT.Text.ToString().Trim();
+                string UNITa = UNIT.Text.Trim();
                 if (UNITa == "")
                 {
                     UNITa = "AAAAAA";
                 }
                 dwUI["UNIT"] = UNITa;
 
-                string COUNTa = COUNT.Text.ToString().Trim();
+                string COUNTa = COUNT.Text.Trim();
                 if (COUNTa == "")
                 {
                     COUNTa = "999999";
                 }
                 dwUI["COUNT"] = COUNTa;
 
-                string CO1 = txtCO1.Text.ToString().Trim();
+                string CO1 = txtCO1.Text.Trim();
                 if (CO1 == "")
                 {
                     CO1 = "AAAAAA";
                 }
                 dwUI["CO1"] = CO1;
 
-                string V1 = txtV1.Text.ToString().Trim();
+                string V1 = txtV1.Text.Trim();
                 if (V1 == "")
                 {
                     V1 = "999999";
                 }
                 dwUI["V1"] = V1;
 
-                string CO2 = txtCO2.Text.ToString().Trim();
+                string CO2 = txtCO2.Text.Trim();
                 if (CO2 == "")
                 {
                     CO2 = "AAAAAA";
                 }
                 dwUI["CO2"] = CO2;
 
-                string V2 = txtV2.Text.ToString().Trim();
+                string V2 = txtV2.Text.Trim();
                 if (V2 == "")
                 {
                     V2 = "999999";
                 }
                 dwUI["V2"] = V2;
 
-                string CO3 = txtCO3.Text.ToString().Trim();
+                string CO3 = txtCO3.Text.Trim();
                 if (CO3 == "")
                 {
                     CO3 = "AAAAAA";
                 }
                 dwUI["CO3"] = CO3;
-                string V3 = txtV3.Text.ToString().Trim();
+                string V3 = txtV3.Text.Trim();
                 if (V3 == "")
                 {
                     V3 = "999999";

@@ -114,7 +114,7 @@ namespace WPFExcelReport
             string Nsheet = "";
             string NewSheet = "GSMATKGB";
             strExcelFile = @"BL\BLInventory.xls";
-            string filePath = @"C:\intex.w\Report\" + @strExcelFile;
+            string filePath = @"C:\intex.w\Report\" + strExcelFile;
             exAgent.Open(filePath);
             exAgent.Company = strCompany;
             exAgent.strExcelFile = strExcelFile;

@@ -57,15 +57,15 @@ namespace WPFExcelReport
 
         }
         
-        public void FillInExcelData(System.Collections.ArrayList columns, DataSet setSoruce, int xStart = 2, int yStart = 1)
+        public void FillInExcelData(System.Collections.ArrayList columns, DataSet setSource, int xStart = 2, int yStart = 1)
         {
             try
             {
                 int lRow = xStart;
                 int lColumn = yStart;
-                System.Data.DataTable dtSIMU;
-                dtSIMU = setSoruce.Tables["GSMATKGB"];
-                foreach (DataRow dw in dtSIMU.Rows)
+                System.Data.DataTable dtResult;
+                dtResult = setSource.Tables["GSMATKGB"];
+                foreach (DataRow dw in dtResult.Rows)
                 {
                     lColumn = yStart;
                     foreach (string colname in columns)
@@ -118,9 +118,9 @@ namespace WPFExcelReport
             exAgent.Open(filePath);
             exAgent.Company = strCompany;
             exAgent.strExcelFile = strExcelFile;
-            string DateTicks;
-            DateTicks = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
-            desFullName = "Warehouse" + @"\按成份查询纱线库存" + DateTicks + ".xls";
+            string DateStamp;
+            DateStamp = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+            desFullName = "Warehouse" + @"\按成份查询纱线库存" + DateStamp + ".xls";
             Nsheet = System.DateTime.Now.ToShortTimeString().Replace(":", "");
             exAgent.CreateNewSheet(desFullName, NewSheet, Nsheet, "");
             FillInExcelData(columns, dsSource, 2, 1);
